@@ -44,7 +44,7 @@ namespace Evmeria.Orpheus.IM1.Ping.Control
 				long totalSpace = di.TotalSize;
 
 				// Computed in double so fractions survive: 25 GB free of 100 GB gives 25.0.
-				double percentageFreeSpace = (double.Parse(freeSpace.ToString()) / double.Parse(totalSpace.ToString()) * 100);
+				double percentageFreeSpace = (double)freeSpace / totalSpace * 100;
 
 				// Free space exactly at the threshold, say 15% with "15", is logged as Error. The
 				// threshold must be a whole number, since "12.5" makes long.Parse throw.
