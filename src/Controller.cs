@@ -73,9 +73,9 @@ namespace Evmeria.Orpheus.IM1.Ping.Control
 				LogWriter.Log(string.Format("Directory: {0}, Size: {1}, LastAccessTime: {2}, LastWriteTime: {3}", dirInfo.Name, GetDirSize(dirInfo), dirInfo.LastAccessTime, dirInfo.LastWriteTime),Name, EventLogEntryType.Information);
 
 				// Counts only files directly in the directory, not those in subdirectories.
-				FileInfo[] Files = dirInfo.GetFiles();
+				FileInfo[] files = dirInfo.GetFiles();
 			
-				LogWriter.Log(string.Format("Directory: {0} has {1} files.", dirInfo.Name, Files.Length.ToString()), Name, EventLogEntryType.Information);
+				LogWriter.Log(string.Format("Directory: {0} has {1} files.", dirInfo.Name, files.Length), Name, EventLogEntryType.Information);
 			}
 			else 
 			{
