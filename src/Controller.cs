@@ -19,7 +19,7 @@ namespace Evmeria.Orpheus.IM1.Ping.Control
 
 			LogWriter.Log(string.Format("Ping Config Details: Directory: {0}, FreeSpaceThreshold: {1}%, RunInHour: {2}, TargetDrive: {3}", conf.Directory, conf.AcceptableFreeSpacePercentage, conf.RunInHour, conf.Drive), Name, EventLogEntryType.Information);
 									
-			string currentHour = DateTime.Now.Hour.ToString().Trim();
+			string currentHour = DateTime.Now.Hour.ToString();
 
 			//need sure the hour is a two digit value
 			if (currentHour.Length == 1) {
