@@ -50,11 +50,11 @@ namespace Evmeria.Orpheus.IM1.Ping.Control
 				// threshold must be a whole number, since "12.5" makes long.Parse throw.
 				if (percentageFreeSpace > long.Parse(conf.AcceptableFreeSpacePercentage))
 				{
-					LogWriter.Log(string.Format("** There is {0}% free on the TARGET {1} drive.", Math.Round((percentageFreeSpace), 2), di.Name), Name, EventLogEntryType.Information);
+					LogWriter.Log(string.Format("** There is {0}% free on the TARGET {1} drive.", Math.Round(percentageFreeSpace, 2), di.Name), Name, EventLogEntryType.Information);
 				}
 				else 
 				{
-					LogWriter.Log(string.Format("** There is {0}% free on the TARGET {1} drive.", Math.Round((percentageFreeSpace), 2), di.Name), Name, EventLogEntryType.Error);
+					LogWriter.Log(string.Format("** There is {0}% free on the TARGET {1} drive.", Math.Round(percentageFreeSpace, 2), di.Name), Name, EventLogEntryType.Error);
 				}
 			}
 			else 
